@@ -1,0 +1,12 @@
+CREATE DATABASE IF NOT EXISTS DemoData;
+USE DemoData;
+CREATE TABLE IF NOT EXISTS Building (BuildingID INT AUTO_INCREMENT PRIMARY KEY, ClientID INT NOT NULL, BuildingCode VARCHAR(50), BuildingName VARCHAR(100));
+CREATE TABLE IF NOT EXISTS MeterInfo (MeterInfoID INT AUTO_INCREMENT PRIMARY KEY, BuildingID INT NOT NULL, MeterNumber VARCHAR(50));
+CREATE TABLE IF NOT EXISTS Bill (BillID INT AUTO_INCREMENT PRIMARY KEY, MeterInfoID INT NOT NULL, BillDate DATE, Amount DECIMAL(10,2));
+CREATE OR REPLACE PROCEDURE ec_BuildingsForClient(ID INT) SELECT BuildingID, BuildingCode, BuildingName FROM Building WHERE ClientID = ID;
+CREATE OR REPLACE PROCEDURE ec_BuildingInfo(BuildingID INT) SELECT b.BuildingID, b.BuildingCode, b.BuildingName FROM Building b WHERE b.BuildingID = BuildingID;
+CREATE OR REPLACE PROCEDURE ec_MeterListForBuilding(buildingID INT) SELECT m.MeterInfoID, m.BuildingID, m.MeterNumber FROM MeterInfo m WHERE m.BuildingID = buildingID;
+CREATE OR REPLACE PROCEDURE ec_BillListForMeter(meterInfoID INT) SELECT b.BillID, b.BillDate, b.Amount FROM Bill b WHERE b.MeterInfoID = meterInfoID;
+CREATE OR REPLACE PROCEDURE ec_UpdBuildingInfo(BuildingID INT, BuildingCode VARCHAR(50), BuildingName VARCHAR(100)) UPDATE Building b SET b.BuildingCode = BuildingCode, b.BuildingName = BuildingName WHERE b.BuildingID = BuildingID;
+CREATE USER IF NOT EXISTS demodata@localhost IDENTIFIED BY 'demodata';
+GRANT EXECUTE ON DemoData.* TO demodata@localhost;

@@ -1,0 +1,1 @@
+<%@ Application Inherits="DemoData.Global" Language="C#" %>
