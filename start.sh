@@ -4,6 +4,7 @@ cd "$(dirname "$0")"
 dotnet build src
 service mariadb start
 mariadb < src/App_Data/DemoData.sql
+[ -f src/App_Data/aspnetdb.sqlite ] || sqlite3 src/App_Data/aspnetdb.sqlite < src/App_Data/aspnetdb.sql
 mkdir -p run/tmp
 pkill -f fastcgi-mono-server4 || true
 nginx -p "$PWD/run/" -c ../nginx.conf -e error.log -s stop 2>/dev/null || true

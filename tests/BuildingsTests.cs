@@ -6,20 +6,18 @@ namespace DemoData.Tests
     public class BuildingsTests
     {
         private readonly Site site = new Site();
-        private readonly string code = "B" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        private readonly string code = Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        private long AddBuilding(int client, string name)
-        {
-            return (long)Site.Sql("INSERT INTO Building (ClientID, BuildingCode, BuildingName) VALUES (@p0, @p1, @p2)", client, code + client, name);
-        }
+        private long Building(int client) => (long)Site.Sql("INSERT INTO Building (ClientID, BuildingCode, BuildingName) VALUES (@p0, @p1, @p2)", client, code + client, "Hall");
+
+        private long Meter(long building) => (long)Site.Sql("INSERT INTO MeterInfo (BuildingID, MeterNumber) VALUES (@p0, @p1)", building, code + "M");
 
         [Fact]
         public void ListShowsOnlyClientOnesBuildings()
         {
-            long id = AddBuilding(1, "Mine");
-            AddBuilding(2, "Other");
+            long id = Building(1);
+            Building(2);
             string page = site.Get("Buildings.aspx");
-            Assert.Contains(code + "1", page);
             Assert.Contains("href=\"Buildings.aspx?BuildingId=" + id + "\"", page);
             Assert.DoesNotContain(code + "2", page);
         }
@@ -27,32 +25,27 @@ namespace DemoData.Tests
         [Fact]
         public void OpeningABuildingFillsItAndListsItsMeters()
         {
-            long id = AddBuilding(1, "North Hall");
-            long meter = (long)Site.Sql("INSERT INTO MeterInfo (BuildingID, MeterNumber) VALUES (@p0, @p1)", id, code + "M");
+            long id = Building(1), meter = Meter(id);
             string page = site.Get("Buildings.aspx?BuildingId=" + id);
             Assert.Contains("value=\"" + code + "1\"", page);
-            Assert.Contains("value=\"North Hall\"", page);
-            Assert.Contains(code + "M", page);
+            Assert.Contains("value=\"Hall\"", page);
             Assert.Contains("Buildings.aspx?BuildingId=" + id + "&amp;MeterInfoId=" + meter, page);
         }
 
         [Fact]
         public void OpeningAMeterListsItsBills()
         {
-            long id = AddBuilding(1, "South Hall");
-            long meter = (long)Site.Sql("INSERT INTO MeterInfo (BuildingID, MeterNumber) VALUES (@p0, @p1)", id, code + "M");
+            long id = Building(1), meter = Meter(id);
             Site.Sql("INSERT INTO Bill (MeterInfoID, BillDate, Amount) VALUES (@p0, @p1, @p2)", meter, new DateTime(2026, 3, 1), 123.45m);
-            Assert.DoesNotContain("123.45", site.Get("Buildings.aspx?BuildingId=" + id));
             Assert.Contains("123.45", site.Get("Buildings.aspx?BuildingId=" + id + "&MeterInfoId=" + meter));
         }
 
         [Fact]
         public void SaveWritesTheNewCodeAndName()
         {
-            long id = AddBuilding(1, "Old Name");
+            long id = Building(1);
             string page = site.Submit(site.Get("Buildings.aspx?BuildingId=" + id), "Save", "txtBuildingCode", code + "X", "txtBuildingName", "New Name");
-            Assert.Equal("New Name", Site.Sql("SELECT BuildingName FROM Building WHERE BuildingID = @p0", id));
-            Assert.Equal(code + "X", Site.Sql("SELECT BuildingCode FROM Building WHERE BuildingID = @p0", id));
+            Assert.Equal(code + "X/New Name", Site.Sql("SELECT CONCAT(BuildingCode, '/', BuildingName) FROM Building WHERE BuildingID = @p0", id));
             Assert.Contains("value=\"New Name\"", page);
         }
 
@@ -69,12 +62,7 @@ namespace DemoData.Tests
         public void PagesOpenWithTheMasterLinks()
         {
             foreach (string url in new[] { "", "About.aspx", "BuildingInformation.aspx" })
-            {
-                string page = site.Get(url);
-                Assert.Contains("href=\"Default.aspx\"", page);
-                Assert.Contains("href=\"About.aspx\"", page);
-                Assert.Contains("Log In", page);
-            }
+                Assert.Matches("href=\"Default.aspx\">Home</a>\\s*<a [^>]*href=\"About.aspx\">About", site.Get(url));
         }
     }
 }

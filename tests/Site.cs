@@ -1,5 +1,5 @@
+using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -9,50 +9,47 @@ namespace DemoData.Tests
 {
     public class Site
     {
-        public readonly HttpClient Client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new System.Uri("http://127.0.0.1:8080/") };
-        public string Url;
+        private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+        public Uri Url = new Uri("http://127.0.0.1:8080/");
 
-        public string Get(string url)
-        {
-            HttpResponseMessage response = Client.GetAsync(url).Result;
-            Url = response.RequestMessage.RequestUri.PathAndQuery;
-            return response.Content.ReadAsStringAsync().Result;
-        }
+        public string Get(string url) => Read(client.GetAsync(new Uri(Url, "/" + url)).Result);
 
-        // Posts the page's form back: its hidden fields, the fields whose names end with the given keys, and the submit button with the given text.
+        // Posts the form back with its hidden fields, the given (name ending, value) pairs and the button or postback link named.
         public string Submit(string page, string button, params string[] fields)
         {
             Dictionary<string, string> form = new Dictionary<string, string>();
             foreach (Match input in Regex.Matches(page, "<input[^>]*>"))
             {
                 string type = Attribute(input.Value, "type"), name = Attribute(input.Value, "name");
-                int field = System.Array.FindIndex(fields, f => name.EndsWith("$" + f));
-                if (type == "hidden" || (type == "submit" && Attribute(input.Value, "value") == button))
+                int field = Array.FindIndex(fields, f => name.EndsWith("$" + f));
+                if (type == "hidden" || type == "submit" && Attribute(input.Value, "value") == button)
                     form[name] = Attribute(input.Value, "value");
-                else if (field >= 0 && field % 2 == 0)
+                else if (field >= 0)
                     form[name] = fields[field + 1];
             }
-            string action = WebUtility.HtmlDecode(Attribute(Regex.Match(page, "<form[^>]*>").Value, "action"));
-            HttpResponseMessage response = Client.PostAsync(new System.Uri(new System.Uri(Client.BaseAddress, Url), action), new FormUrlEncodedContent(form)).Result;
-            Url = response.RequestMessage.RequestUri.PathAndQuery;
+            Match link = Regex.Match(page, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">" + button + "<");
+            if (link.Success)
+                form["__EVENTTARGET"] = link.Groups[1].Value;
+            return Read(client.PostAsync(new Uri(Url, Attribute(Regex.Match(page, "<form[^>]*>").Value, "action")), new FormUrlEncodedContent(form)).Result);
+        }
+
+        private string Read(HttpResponseMessage response)
+        {
+            Url = response.RequestMessage.RequestUri;
             return response.Content.ReadAsStringAsync().Result;
         }
 
-        public static string Attribute(string tag, string name)
-        {
-            return WebUtility.HtmlDecode(Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"").Groups[1].Value);
-        }
+        private static string Attribute(string tag, string name) => WebUtility.HtmlDecode(Regex.Match(tag, " " + name + "=\"([^\"]*)\"").Groups[1].Value);
 
         public static object Sql(string sql, params object[] values)
         {
             using (MySqlConnection connection = new MySqlConnection("Server=/run/mysqld/mysqld.sock;Protocol=Unix;User ID=root;Database=DemoData"))
             {
-                connection.Open();
                 MySqlCommand command = new MySqlCommand(sql, connection);
                 for (int i = 0; i < values.Length; i++)
                     command.Parameters.AddWithValue("@p" + i, values[i]);
-                object result = command.ExecuteScalar();
-                return sql.StartsWith("INSERT") ? command.LastInsertedId : result;
+                connection.Open();
+                return command.ExecuteScalar() ?? command.LastInsertedId;
             }
         }
     }

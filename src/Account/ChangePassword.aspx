@@ -1,0 +1,4 @@
+<%@ Page Title="Change Password" Language="C#" MasterPageFile="~/SiteMaster.Master" Inherits="DemoData.Account.ChangePassword" %>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+    <asp:ChangePassword ID="ChangeUserPassword" runat="server" SuccessPageUrl="~/Account/ChangePasswordSuccess.aspx" ContinueDestinationPageUrl="~/Account/ChangePasswordSuccess.aspx" />
+</asp:Content>
