@@ -58,22 +58,19 @@ namespace DemoData
 
         private void LoadBuildings()
         {
-            DataTable dtBuildings = new DataTable();
-            dtBuildings = GetBuildings();
+            DataTable dtBuildings = GetBuildings();
             grdBuildings.DataSource = dtBuildings;
             grdBuildings.DataBind();
         }
 
         private void LoadBuildingInformation()
         {
-            DataTable dtBuildings = new DataTable();
-            dtBuildings = GetBuildingInfo();
+            DataTable dtBuildings = GetBuildingInfo();
             if (dtBuildings != null && dtBuildings.Rows.Count > 0)
             {
                 txtBuildingCode.Text = dtBuildings.Rows[0]["BuildingCode"].ToString();
                 txtBuildingName.Text = dtBuildings.Rows[0]["BuildingName"].ToString();
-                DataTable dtMeter = new DataTable();
-                dtMeter = GetBuildingMeters();
+                DataTable dtMeter = GetBuildingMeters();
                 grdBuildingMeters.DataSource = dtMeter;
                 grdBuildingMeters.DataBind();
                 if (Request.QueryString["MeterInfoId"] != null && Convert.ToString(Request.QueryString["MeterInfoId"]) != "")
@@ -86,8 +83,7 @@ namespace DemoData
 
         private void LoadBillingInformation()
         {
-            DataTable dtBillingList = new DataTable();
-            dtBillingList = GetBillingMeters();
+            DataTable dtBillingList = GetBillingMeters();
             if (dtBillingList != null && dtBillingList.Rows.Count > 0)
             {
                 grdBillingList.DataSource = dtBillingList;
