@@ -17,9 +17,9 @@ namespace DemoData
                 hiBuildingId.Value = "";
                 hiMeterInfoId.Value = "";
                 LoadBuildings();
-                if (Request.QueryString["BuildingId"] != null && Convert.ToString(Request.QueryString["BuildingId"]) != "")
+                if (Request.QueryString["BuildingId"] != null && Request.QueryString["BuildingId"] != "")
                 {
-                    hiBuildingId.Value = Convert.ToString(Request.QueryString["BuildingId"]);
+                    hiBuildingId.Value = Request.QueryString["BuildingId"];
                     btnSave.Visible = true;
                     LoadBuildingInformation();
                 }
@@ -73,9 +73,9 @@ namespace DemoData
                 DataTable dtMeter = GetBuildingMeters();
                 grdBuildingMeters.DataSource = dtMeter;
                 grdBuildingMeters.DataBind();
-                if (Request.QueryString["MeterInfoId"] != null && Convert.ToString(Request.QueryString["MeterInfoId"]) != "")
+                if (Request.QueryString["MeterInfoId"] != null && Request.QueryString["MeterInfoId"] != "")
                 {
-                    hiMeterInfoId.Value = Convert.ToString(Request.QueryString["MeterInfoId"]);
+                    hiMeterInfoId.Value = Request.QueryString["MeterInfoId"];
                     LoadBillingInformation();
                 }
             }
