@@ -83,7 +83,7 @@ namespace DemoData
 
         private void LoadBillingInformation()
         {
-            DataTable dtBillingList = GetBillingMeters();
+            DataTable dtBillingList = GetMeterBills();
             if (dtBillingList != null && dtBillingList.Rows.Count > 0)
             {
                 grdBillingList.DataSource = dtBillingList;
@@ -146,7 +146,7 @@ namespace DemoData
         }
 
 
-        private DataTable GetBillingMeters()
+        private DataTable GetMeterBills()
         {
             try
             {
